@@ -90,7 +90,7 @@ public static class Game
         // Still until play starts; a jump clears any enemy
         var body = knight.GetComponent<Rigidbody2D>();
         (body.bodyType, body.mass, body.gravityScale) = (RigidbodyType2D.Kinematic, 3, 2);
-        // At the knight's feet, as a child
+        // As the knight's child, (0, -0.5) is an offset: at its feet
         var feet = Make("Check Ground", 0, -0.5f);
         (feet.tag, feet.transform.parent) = ("Check Ground", knight.transform);
         Make("Enemy Spawn", 10, -3.5f).tag = "Enemy";
