@@ -3,7 +3,7 @@ using UnityEngine;
 public class GroundController : MonoBehaviour
 {
     GameController controllerScript;
-    MeshRenderer groundTransform;
+    MeshRenderer groundRenderer;
 
     float offsetPos;
 
@@ -14,7 +14,7 @@ public class GroundController : MonoBehaviour
 
     void Start()
     {
-        groundTransform = gameObject.GetComponent<MeshRenderer>();
+        groundRenderer = gameObject.GetComponent<MeshRenderer>();
         controllerScript = FindObjectOfType(typeof(GameController)) as GameController;
     }
 
@@ -28,7 +28,7 @@ public class GroundController : MonoBehaviour
         Vector2 offset = new Vector2(controllerScript.Vel * Time.deltaTime, 0);
         
         //Method to move Ground without manipulating X Ground Transform
-        offsetPos = groundTransform.material.mainTextureOffset.x;
-        groundTransform.material.mainTextureOffset += offset;
+        offsetPos = groundRenderer.material.mainTextureOffset.x;
+        groundRenderer.material.mainTextureOffset += offset;
     }
 }
