@@ -117,7 +117,7 @@ public class GameController : MonoBehaviour
             case 0:
                 yield return new WaitForSeconds(a / 3);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
-                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x + 2, -3.4f, enemyLocationSpawn.y), Quaternion.Euler(0, 0, 0));
+                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x + 2, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
             case 1:
                 yield return new WaitForSeconds(a / 2);
@@ -129,11 +129,11 @@ public class GameController : MonoBehaviour
                 break;
             case 3:
                 yield return new WaitForSeconds(a / 2);
-                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.Euler(0, 0, 0));
+                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
             case 4:
                 yield return new WaitForSeconds(a / 3);
-                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.Euler(0, 0, 0));
+                Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
         }
     }
