@@ -51,13 +51,9 @@ public static class Game
             {
                 keys.Add(key);
             }
-            else if (word != "click")
+            else if (word == "click")
             {
-                Console.WriteLine($"skipped '{word}'");
-            }
-            else if (GameObject.Find("New Game"))
-            {
-                GameObject.Find("New Game").GetComponent<CanvasController>().OnBtnPress();
+                GameObject.Find("New Game")?.GetComponent<CanvasController>().OnBtnPress();
             }
         }
         for (int frame = 0; frame < Math.Max(1, Math.Round(seconds / Time.deltaTime)); frame++)

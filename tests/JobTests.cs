@@ -1,4 +1,4 @@
-// A test a job (../shared/jobs.md), played through the example; one class, so they run in turn
+// A test a job, played through the example; one class, so they run in turn
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
