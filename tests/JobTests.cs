@@ -85,7 +85,7 @@ public class JobTests
         Assert.Equal(speeds[1] + 0.05f, speeds[2], 3);
         Assert.Equal(speeds[3], speeds[4]);
         Assert.InRange(speeds[4], 6.5f, 6.56f);
-        Assert.InRange((float)typeof(GameController).GetField("a", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Controller), 1.85f, 2f);
+        Assert.InRange((float)typeof(GameController).GetField("spawnGap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Controller), 1.85f, 2f);
     }
 
     [Fact]

@@ -17,7 +17,7 @@ public class GameController : MonoBehaviour
 
     Vector3 enemyLocationSpawn;
 
-    float a = 4f;
+    float spawnGap = 4f;
     float vel;
     int screen;
 
@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour
 
     IEnumerator Upgrade()
     {
-        //analogous of increment v
+        //analogous of increment vel
         if (vel <= 6.5f)
         {
             if(vel <= 4)
@@ -66,10 +66,10 @@ public class GameController : MonoBehaviour
             }
         }
 
-        //analogous of decrement a
-        if (a >= 2f)
+        //analogous of decrement spawnGap
+        if (spawnGap >= 2f)
         {
-            a -= 0.1f;
+            spawnGap -= 0.1f;
         }
 
         yield return new WaitForSeconds(2);
@@ -90,7 +90,7 @@ public class GameController : MonoBehaviour
             }
         }
 
-        yield return new WaitForSeconds(a);
+        yield return new WaitForSeconds(spawnGap);
         StartCoroutine("EnemySpawner");
         Instantiate(prefabObstacle1, enemyLocationSpawn, Quaternion.identity);
     }
@@ -100,11 +100,11 @@ public class GameController : MonoBehaviour
         switch (Random.Range(0, 2))
         {
             case 0:
-                yield return new WaitForSeconds(a / 3);
+                yield return new WaitForSeconds(spawnGap / 3);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
                 break;
             case 1:
-                yield return new WaitForSeconds(a / 2);
+                yield return new WaitForSeconds(spawnGap / 2);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
                 break;
         }
@@ -115,24 +115,24 @@ public class GameController : MonoBehaviour
         switch (Random.Range(0, 5))
         {
             case 0:
-                yield return new WaitForSeconds(a / 3);
+                yield return new WaitForSeconds(spawnGap / 3);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
                 Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x + 2, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
             case 1:
-                yield return new WaitForSeconds(a / 2);
+                yield return new WaitForSeconds(spawnGap / 2);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
                 break;
             case 2:
-                yield return new WaitForSeconds(a / 3);
+                yield return new WaitForSeconds(spawnGap / 3);
                 Instantiate(prefabObstacle2, enemyLocationSpawn, Quaternion.Euler(0, 0, 45));
                 break;
             case 3:
-                yield return new WaitForSeconds(a / 2);
+                yield return new WaitForSeconds(spawnGap / 2);
                 Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
             case 4:
-                yield return new WaitForSeconds(a / 3);
+                yield return new WaitForSeconds(spawnGap / 3);
                 Instantiate(prefabObstacle3, new Vector3(enemyLocationSpawn.x, -3.4f, enemyLocationSpawn.y), Quaternion.identity);
                 break;
         }
