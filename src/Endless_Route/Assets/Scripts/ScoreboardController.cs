@@ -11,8 +11,8 @@ public class ScoreboardController : MonoBehaviour
     GameController gameControllerScript;
 
     bool toPlaySound = true;
-    int i;
-    float j;
+    int score;
+    float rawScore;
 
     //Re-enables the PlaySound method
     IEnumerator reactivateBool()
@@ -37,38 +37,38 @@ public class ScoreboardController : MonoBehaviour
         }
         else if (gameControllerScript.Screen == 1)
         {
-            j = 0;
-            i = 0;
+            rawScore = 0;
+            score = 0;
         }
     }
 
     void Scoreboard()
     {
-        j += 2f * Time.deltaTime;
-        i = (int)j;
+        rawScore += 2f * Time.deltaTime;
+        score = (int)rawScore;
 
-        if (i < 10)
+        if (score < 10)
         {
-            scoreboard.text = "Score: 000" + i;
+            scoreboard.text = "Score: 000" + score;
         }
-        else if (i >= 10 && i < 100)
+        else if (score >= 10 && score < 100)
         {
-            scoreboard.text = "Score: 00" + i;
+            scoreboard.text = "Score: 00" + score;
         }
-        else if (i >= 100 && i < 1000)
+        else if (score >= 100 && score < 1000)
         {
-            scoreboard.text = "Score: 0" + i;
+            scoreboard.text = "Score: 0" + score;
         }
         else
         {
-            scoreboard.text = "Score: " + i;
+            scoreboard.text = "Score: " + score;
         }
     }
 
     //Play the sound only when the score is a higher number than zero && bool can be played
     void PlaySound()
     {
-        if (i % 15 == 0 && i != 0 && toPlaySound == true)
+        if (score % 15 == 0 && score != 0 && toPlaySound == true)
         {
             upgradeMsc.Play();
             toPlaySound = false;
