@@ -3,35 +3,35 @@ using UnityEngine.UI;
 
 public class ContinueController : MonoBehaviour
 {
-    Text i;
+    Text text;
     bool isFullAlpha;
 
     // Start is called before the first frame update
     void Start()
     {
-        i = GetComponent<Text>();
+        text = GetComponent<Text>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (i.color.a > 1)
+        if (text.color.a > 1)
         {
             isFullAlpha = true;
         }
 
-        if (i.color.a < 0)
+        if (text.color.a < 0)
         {
             isFullAlpha = false;
         }
 
         if (isFullAlpha == true)
         {
-            i.color = new Color(i.color.r, i.color.g, i.color.b, i.color.a - Time.deltaTime);
+            text.color = new Color(text.color.r, text.color.g, text.color.b, text.color.a - Time.deltaTime);
         }
         else
         {
-            i.color = new Color(i.color.r, i.color.g, i.color.b, i.color.a + Time.deltaTime);
+            text.color = new Color(text.color.r, text.color.g, text.color.b, text.color.a + Time.deltaTime);
         }
     }
 }
